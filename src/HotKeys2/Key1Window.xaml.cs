@@ -6,7 +6,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
-using WindowsInput;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Shapes;
