@@ -35,11 +35,11 @@ namespace HotKeys2
         public static string textline4 = "4,H,^v,86,Paste, ";
         public static string textline5 = "5,T,Password-abcdefg,0,Password, ";
 
-        public static string filepath = "C:\\PELNENO\\Keysconfig.txt";
-        public static string filepath2 = "C:\\PELNENO\\Keysconfig2.txt";
-        public static string filepath3 = "C:\\PELNENO\\Keysconfig3.txt";
-        public static string filepath4 = "C:\\PELNENO\\Keysconfig4.txt";
-        public static string folder = "C:\\PELNENO";
+        public static string filepath = FileUtils.filepath;
+        public static string filepath2 = FileUtils.filepath2;
+        public static string filepath3 = FileUtils.filepath3;
+        public static string filepath4 = FileUtils.filepath4;
+        public static string folder = FileUtils.folder;
 
         // Property to store LayerNo
         public int LayerNo { get; set; }
@@ -264,7 +264,7 @@ namespace HotKeys2
                 Contents.Add(textline3);
                 Contents.Add(textline4);
                 Contents.Add(textline5);
-                File.WriteAllLines(filepath, Contents);
+                File.WriteAllLines(fpath, Contents);
                 //when first time creating the file then initialise the values on Key1 to be Z and cask
                 // form display initialize.
                 KeyComboBOX.SelectedItem = KeyComboBOX.Items[36];
