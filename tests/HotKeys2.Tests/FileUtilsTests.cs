@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using HotKeys2;
 using Xunit;
 
 namespace HotKeys2.Tests
