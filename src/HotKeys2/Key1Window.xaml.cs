@@ -265,6 +265,11 @@ namespace HotKeys2
                 Contents.Add(textline4);
                 Contents.Add(textline5);
                 File.WriteAllLines(fpath, Contents);
+                key1setting = Contents[1];
+                key2setting = Contents[2];
+                key3setting = Contents[3];
+                key4setting = Contents[4];
+                key5setting = Contents[5];
                 //when first time creating the file then initialise the values on Key1 to be Z and cask
                 // form display initialize.
                 KeyComboBOX.SelectedItem = KeyComboBOX.Items[36];
@@ -446,7 +451,7 @@ namespace HotKeys2
             }
 
             //Reassigning the Key_message back to original value
-            if (LayerNo == 2) Key_message = dummy;
+            Key_message = dummy;
             System.Threading.Thread.Sleep(100);
 
             // Line 0 need to be amended with details, use simpler yet imperfect solution. 
@@ -825,7 +830,7 @@ namespace HotKeys2
             ctrl1.Foreground = Brushes.LightGray;
             shift1.Foreground = Brushes.LightGray;
             alt1.Foreground = Brushes.LightGray;
-            KeyComboBOX.SelectedItem = null;
+            KeyComboBOX.SelectedItem = KeyComboBOX.Items[0];
         }
 
         private void apptext_TextChanged(object sender, TextChangedEventArgs e)
