@@ -8,7 +8,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Controls;
-using System.Windows.Shapes;
 using System.Threading;
 
 namespace HotKeys2
@@ -52,17 +51,17 @@ namespace HotKeys2
         public Boolean WinFlag1 = false;
 
         public Boolean CtrlFlag2 = false;
-        public Boolean AltFlag12 = false;
+        public Boolean AltFlag2 = false;
         public Boolean ShiftFlag2 = false;
         public Boolean WinFlag2 = false;
 
-        public Boolean CtrlFlag13 = false;
+        public Boolean CtrlFlag3 = false;
         public Boolean AltFlag3 = false;
         public Boolean ShiftFlag3 = false;
         public Boolean WinFlag3 = false;
 
         public Boolean CtrlFlag4 = false;
-        public Boolean AltFlag14 = false;
+        public Boolean AltFlag4 = false;
         public Boolean ShiftFlag4 = false;
         public Boolean WinFlag4 = false;
 
@@ -113,13 +112,11 @@ namespace HotKeys2
             }
 
             string imagepath = "pack://application:,,,/HotKeys2;component/Resources/L-dock3.jpg";
-            Rectangle RongEdge1 = Rectangle1;
-            Rectangle RongEdge2 = Rectangle2;
             if (product == 2)
             {
                 ProductImage.Source = new BitmapImage(new Uri(imagepath));
-                RongEdge1.Visibility = Visibility.Hidden;
-                RongEdge2.Visibility = Visibility.Hidden;
+                Rectangle1.Visibility = Visibility.Hidden;
+                Rectangle2.Visibility = Visibility.Hidden;
             }
 
             Key1Set.Background = Brushes.White;
@@ -363,7 +360,7 @@ namespace HotKeys2
         {
             //Check Radiobutton status to determine the Key_message type 
             //H = Hotkeys , W = Website, A = Application, T = Text 
-            string dummy = Key_message;
+            string originalKeyMessage = Key_message;
 
             switch (keytype)
             {
@@ -451,7 +448,7 @@ namespace HotKeys2
             }
 
             //Reassigning the Key_message back to original value
-            Key_message = dummy;
+            Key_message = originalKeyMessage;
             System.Threading.Thread.Sleep(100);
 
             // Line 0 need to be amended with details, use simpler yet imperfect solution. 
