@@ -28,12 +28,12 @@ namespace HotKeys2
 
         public static void InitializeFile(string path)
         {
-            string Fpath = "C:\\SDKB\\things.log";
+            string logpath = "C:\\SDKB\\things.log";
 
             bool filestatus;
             filestatus = CheckFileFormat(path);
 
-            File.AppendAllText(Fpath, "Before open file. Status is " + filestatus + "\n");
+            File.AppendAllText(logpath, "Before open file. Status is " + filestatus + "\n");
 
             if (!filestatus)
             {
@@ -51,9 +51,9 @@ namespace HotKeys2
                
 
                 File.WriteAllLines(path, strings);
-                File.AppendAllText(Fpath, "File is written" );
+                File.AppendAllText(logpath, "File is written" );
             }
-            else File.AppendAllText(Fpath, "File is found");
+            else File.AppendAllText(logpath, "File is found");
         }
 
 
@@ -61,7 +61,7 @@ namespace HotKeys2
 
         private static bool CheckFileFormat(string path)
         {
-            string Fpath = "C:\\SDKB\\things.log";
+            string logpath = "C:\\SDKB\\things.log";
             List<Hotkeys> HkList = new List<Hotkeys>();
 
             bool formatstatus = true;
@@ -81,7 +81,7 @@ namespace HotKeys2
                     catch (Exception)
 
                     { 
-                        File.AppendAllText(Fpath, "Folder cannot be opened\n");
+                        File.AppendAllText(logpath, "Folder cannot be opened\n");
                                   
                     }
                 }
@@ -94,7 +94,7 @@ namespace HotKeys2
                 if (stringsInFile.Count < 6 )
                 { 
                     formatstatus=false;
-                    File.AppendAllText(Fpath, "File too short \n");
+                    File.AppendAllText(logpath, "File too short \n");
                     return formatstatus;
 
                 }
@@ -108,7 +108,7 @@ namespace HotKeys2
                     if(parts.Length < 6)
                     {
                         formatstatus = false;
-                        File.AppendAllText(Fpath, "Line too short \n");
+                        File.AppendAllText(logpath, "Line too short \n");
                         HkStr.HotKeyindex= "E";
                         HkStr.HotKeytype="Error";
                         HkStr.HotKeycontent="Error";
@@ -123,10 +123,7 @@ namespace HotKeys2
                          HkStr.HotKeyindex = parts[0];
                          HkStr.HotKeytype = parts[1];
                          HkStr.HotKeycontent = parts[2];
-                         string HkValue = parts[3];
-                         int hotKeyIntValue;
-                         bool isValidInt = int.TryParse(HkValue, out hotKeyIntValue);
-                         if (isValidInt)
+                         if (int.TryParse(parts[3], out int hotKeyIntValue))
                          {
                              HkStr.HotKeyvalue = hotKeyIntValue;
                          }
@@ -138,32 +135,32 @@ namespace HotKeys2
                 if(HkList[0].HotKeyindex != "0")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 1 format not correct \n");
+                    File.AppendAllText(logpath, "Line 1 format not correct \n");
                 }
                 if (HkList[1].HotKeyindex != "1")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 2 format not correct \n");
+                    File.AppendAllText(logpath, "Line 2 format not correct \n");
                 }
                 if (HkList[2].HotKeyindex != "2")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 3 format not correct \n");
+                    File.AppendAllText(logpath, "Line 3 format not correct \n");
                 }
                 if (HkList[3].HotKeyindex != "3")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 4 format not correct \n");
+                    File.AppendAllText(logpath, "Line 4 format not correct \n");
                 }
                 if (HkList[4].HotKeyindex != "4")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 5 format not correct \n");
+                    File.AppendAllText(logpath, "Line 5 format not correct \n");
                 }
                 if (HkList[5].HotKeyindex != "5")
                 {
                     formatstatus = false;
-                    File.AppendAllText(Fpath, "Line 6 format not correct \n");
+                    File.AppendAllText(logpath, "Line 6 format not correct \n");
                 }
 
 
